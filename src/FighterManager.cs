@@ -49,7 +49,7 @@ public class FighterManager : MonoBehaviour
 	
 	public void Idle()
 	{
-		AnimatorHelper.SetFightTrigger (anim);
+		AnimatorHelper.SetIdleTriger (anim);
 	}
 	
 	/// <summary>

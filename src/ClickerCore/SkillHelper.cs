@@ -51,8 +51,8 @@ namespace ClickerCore
 
         public static long CalculateNextLevelPowerGrowth(this Skill skill)
         {
-            // Current minus next power, so this is negative for a multiplier above 1.
-            return skill.CalculatePower() - skill.CalculateNextLevelPower();
+            // Next minus current power: what the next level adds.
+            return skill.CalculateNextLevelPower() - skill.CalculatePower();
         }
     }
 }
