@@ -103,12 +103,17 @@ public static class Program
     /// </summary>
     static void Send(GameObject target, string method)
     {
-        MethodInfo[] methods = target.GetComponents<Component>().Select(c => c.GetType().GetMethod(method, Type.EmptyTypes)).ToArray();
-        if (methods.All(m => m == null))
+        bool sent = false;
+        foreach (Component component in target.GetComponents<Component>())
+        {
+            MethodInfo info = component.GetType().GetMethod(method, Type.EmptyTypes);
+            if (info == null)
+                continue;
+            info.Invoke(component, null);
+            sent = true;
+        }
+        if (!sent)
             Console.WriteLine("No public method " + method + " on " + target.name);
-        for (int i = 0; i < methods.Length; i++)
-            if (methods[i] != null)
-                methods[i].Invoke(target.GetComponents<Component>()[i], null);
     }
 
     static void Print()

@@ -46,11 +46,6 @@ public class GameController : MonoBehaviour
         get { return coins; }
     }
 
-    public PrestigeController PrestigeController
-    {
-        get { return prestigeController; }
-    }
-
     void Awake()
     {
         gameState = GameState.NORMAL;

@@ -340,11 +340,6 @@ namespace UnityEngine
         {
             return new Vector3(a.x * d, a.y * d, a.z * d);
         }
-
-        public override string ToString()
-        {
-            return "(" + x + ", " + y + ", " + z + ")";
-        }
     }
 
     /// <summary>
@@ -616,6 +611,7 @@ namespace UnityEngine
             Soomla.KeyValueStorage.values.Clear();
             Soomla.Store.StoreInventory.balances.Clear();
             Heyzap.HZIncentivizedAd.ready = false;
+            Heyzap.HZIncentivizedAd.Shown = 0;
         }
 
         internal static int frame;
