@@ -1,5 +1,6 @@
 // Stand-in for the Heyzap ad service, which can't be reached here: Fetch makes one ad ready, and
-// Show plays it at once (a line on the console, counted in Shown) and reports it complete.
+// Show plays it at once (a line on the console, counted in Shown) and reports it complete, or
+// reports "failed" when a test sets ShowFails.
 using System;
 
 namespace Heyzap
@@ -37,12 +38,18 @@ namespace Heyzap
             if (!ready)
                 return;
             ready = false;
+            if (ShowFails)
+            {
+                displayListener("failed", "");
+                return;
+            }
             Shown++;
             Console.WriteLine("Ad played");
             displayListener("incentivized_result_complete", "");
         }
 
         public static int Shown;
+        public static bool ShowFails;
         internal static bool ready;
         private static AdDisplayListener displayListener;
     }

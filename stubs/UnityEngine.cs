@@ -182,6 +182,11 @@ namespace UnityEngine
             invokes.Clear();
         }
 
+        public void CancelInvoke(string methodName)
+        {
+            invokes.RemoveAll(invoke => invoke.method == methodName);
+        }
+
         public void StartCoroutine(IEnumerator routine)
         {
             // Like Unity, a coroutine does not start on an inactive object.
@@ -612,6 +617,7 @@ namespace UnityEngine
             Soomla.Store.StoreInventory.balances.Clear();
             Heyzap.HZIncentivizedAd.ready = false;
             Heyzap.HZIncentivizedAd.Shown = 0;
+            Heyzap.HZIncentivizedAd.ShowFails = false;
         }
 
         internal static int frame;

@@ -112,6 +112,12 @@ public class SceneTests
         Assert.Equal(2, HZIncentivizedAd.Shown);
         Assert.Equal(1000, game.Coins);
 
+        HZIncentivizedAd.ShowFails = true;
+        Host.Run(275.5f, 0.25f);
+        Click("Deal");
+        Assert.Equal(1, Time.timeScale);
+        Assert.False(AudioListener.pause);
+
         game.BuyGem();
         StoreInventory.GiveItem("coin_doubler", 1);
         Host.Run(270.5f, 0.25f);
@@ -179,6 +185,7 @@ public class SceneTests
         KeyValueStorage.SetValue("income_start", DateTime.Now.AddMinutes(-1).ToString());
         Host.Pause(false);
         Assert.Equal(180, game.Coins);
+        Assert.Equal(600 * 60 / 10, OfflineIncomeHelper.CalculateOfflineIcome(3 * 24 * 60));
     }
 
     [Fact]

@@ -126,8 +126,8 @@ namespace ClickerCore
             {
                 if (HZIncentivizedAd.IsAvailable())
                 {
-                    // Pauses the game and sound while the ad plays. Only a complete or incomplete
-                    // result from the listener resets timeScale to 1.
+                    // Pauses the game and sound while the ad plays. A complete or incomplete result,
+                    // a failure to show or the ad's hiding resets timeScale to 1.
                     Time.timeScale = 0;
                     AudioManager.instance.Mute(true);
                     HZIncentivizedAd.Show();
@@ -157,7 +157,7 @@ namespace ClickerCore
                 AudioManager.instance.Mute(false);
             }
 
-            if (adState.Equals("incentivized_result_incomplete"))
+            if (adState.Equals("incentivized_result_incomplete") || adState.Equals("failed") || adState.Equals("hide"))
             {
                 Time.timeScale = 1;
                 AudioManager.instance.Mute(false);
@@ -261,6 +261,7 @@ namespace ClickerCore
                 PostponeGift(3);
             }
             CheckForGift();
+            CancelInvoke("CheckForGift");
             InvokeRepeating("CheckForGift", 0, 10);
         }
 
