@@ -15,10 +15,7 @@ namespace ClickerCore
     {
         public static Merchant LoadMerchant()
         {
-            Merchant merchant = Load<Merchant>(merchantKey);
-            if (merchant == null)
-                merchant = new Merchant { MerchantTapBonus = CreateSkill(1, 10, 0, 1) };
-            return merchant;
+            return Load<Merchant>(merchantKey) ?? new Merchant { MerchantTapBonus = CreateSkill(1, 10, 0, 1) };
         }
 
         public static void SaveMerchant(Merchant merchant)
