@@ -12,7 +12,7 @@ public static class AnimatorHelper
         animator.SetTrigger("Fight");
     }
 
-    public static void SetIdleTriger(Animator animator)
+    public static void SetIdleTrigger(Animator animator)
     {
         animator.SetTrigger("Idle");
     }

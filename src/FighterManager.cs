@@ -39,7 +39,7 @@ public class FighterManager : MonoBehaviour
 	
 	public void WonFight()
 	{
-		AnimatorHelper.SetIdleTriger (anim);
+		AnimatorHelper.SetIdleTrigger (anim);
 	}
 	
 	public void LostFight()
@@ -49,7 +49,7 @@ public class FighterManager : MonoBehaviour
 	
 	public void Idle()
 	{
-		AnimatorHelper.SetIdleTriger (anim);
+		AnimatorHelper.SetIdleTrigger (anim);
 	}
 	
 	/// <summary>

@@ -55,11 +55,11 @@ public class MascottController : MonoBehaviour {
         InvokeSay();
     }
 
-    public void InstaSay(DialogType dialotype)
+    public void InstaSay(DialogType dialogType)
     {
         StopAllCoroutines();
         CancelInvoke();
-        mascott.Say(dialogsController.Say(dialotype));
+        mascott.Say(dialogsController.Say(dialogType));
         InvokeSay();
     }
 

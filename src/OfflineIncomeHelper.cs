@@ -36,7 +36,7 @@ public class OfflineIncomeHelper
         // under the same culture.
         DateTime startTime = DateTime.Parse(startTimeString);
         int minutes = (int)DateTime.Now.Subtract(startTime).TotalMinutes;
-        long gold = CalculateOfflineIcome(minutes);
+        long gold = CalculateOfflineIncome(minutes);
 
         // The flag is cleared once read, so the same time away pays out only once until
         // StartOfflineIncome runs again.
@@ -51,7 +51,7 @@ public class OfflineIncomeHelper
         KeyValueStorage.SetValue(incomeStartedKey, bool.TrueString);
     }
 
-    public static long CalculateOfflineIcome(int minutes)
+    public static long CalculateOfflineIncome(int minutes)
     {
         // Absences of 1 minute or less pay nothing, and longer ones pay for at most
         // maxOfflineIncomeMinutes.

@@ -185,7 +185,7 @@ public class SceneTests
         KeyValueStorage.SetValue("income_start", DateTime.Now.AddMinutes(-1).ToString());
         Host.Pause(false);
         Assert.Equal(180, game.Coins);
-        Assert.Equal(600 * 60 / 10, OfflineIncomeHelper.CalculateOfflineIcome(3 * 24 * 60));
+        Assert.Equal(600 * 60 / 10, OfflineIncomeHelper.CalculateOfflineIncome(3 * 24 * 60));
     }
 
     [Fact]

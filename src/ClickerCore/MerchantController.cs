@@ -18,7 +18,7 @@ namespace ClickerCore
 
         public delegate void GiveEarnedGold(long gold);
 
-        public delegate void UpgradedTapBonus(int icreaseMultiplier);
+        public delegate void UpgradedTapBonus(int increaseMultiplier);
 
         public delegate void GiveGift(long gold);
 
@@ -53,7 +53,7 @@ namespace ClickerCore
         private void OnEnable()
         {
             SetupDelegates();
-            HeyzapAds.Start(heyzapAdvertismentID, HeyzapAds.FLAG_NO_OPTIONS);
+            HeyzapAds.Start(heyzapPublisherID, HeyzapAds.FLAG_NO_OPTIONS);
         }
 
         private void OnDisable()
@@ -73,7 +73,7 @@ namespace ClickerCore
             // The longer first-day interval stays in place for the rest of this object's life,
             // even once DaysOfPlay moves past 0.
             if (SoomlaStart.DaysOfPlay() == 0)
-                adsIntervalTime = adsIntervalTimeForstDay;
+                adsIntervalTime = adsIntervalTimeFirstDay;
             SetUpNextAdTime();
             SetUpGift();
         }
@@ -363,10 +363,10 @@ namespace ClickerCore
         private static AdType currentAdType;
         private static Merchant merchant;
         private float nextAdTime;
-        private string advertissmentID = "YOUR_ADVERTISEMENT_ID";
-        private string heyzapAdvertismentID = "YOUR_HEYZAP_PUBLISHER_ID";
+        private string advertisementID = "YOUR_ADVERTISEMENT_ID";
+        private string heyzapPublisherID = "YOUR_HEYZAP_PUBLISHER_ID";
         private float adsIntervalTime = 195.0f;
-        private float adsIntervalTimeForstDay = 270.0f;
+        private float adsIntervalTimeFirstDay = 270.0f;
 
         private float postponeAdTime = 4.5f;
         private float postponeGiftTime = 2f;
