@@ -9,9 +9,9 @@ public class FPS : MonoBehaviour {
 	float fpsec;              	// Val
 	Text[] text;
 	
-	Slider s1;         			// Slider for frame-rate
+	Slider fpsSlider;  			// Slider for frame-rate
 	Image[] img;     			// Images for frame-rate
-	Color c1;               		// Color for FPS
+	Color fpsColor;         		// Color for FPS
 	
     public bool showResources = true;
 	
@@ -40,7 +40,7 @@ public class FPS : MonoBehaviour {
 		Application.targetFrameRate = 1000;
 		// Gathered once, so children added or activated later are not updated.
 		text = GetComponentsInChildren<Text>();
-		s1 = GetComponentInChildren<Slider>();
+		fpsSlider = GetComponentInChildren<Slider>();
 		img = GetComponentsInChildren<Image>();
 		StartCoroutine(CalculateFPS());
 	}
@@ -70,11 +70,11 @@ public class FPS : MonoBehaviour {
 			
 			// Set Color based on Value
 			if(fpsec >= 30) {
-				c1 = Color.green;
+				fpsColor = Color.green;
 			} else if(fpsec > 10){
-				c1 = Color.red;
+				fpsColor = Color.red;
 			} else {
-				c1 = Color.yellow;
+				fpsColor = Color.yellow;
 			}
 			
 			for(int i = 0;i < text.Length;i++)
@@ -84,7 +84,7 @@ public class FPS : MonoBehaviour {
 				{
 					case "FPSVal":
 						text[i].text = "FPS: " + fpsec.ToString();
-						text[i].color = c1;
+						text[i].color = fpsColor;
 						break;
 					case "Min":
 						text[i].text = "Min: " + min.ToString();
@@ -132,7 +132,7 @@ public class FPS : MonoBehaviour {
 				fpsec = 100;
 			}
 			
-			s1.value = fpsec;
+			fpsSlider.value = fpsec;
 			
 			for (int i = 0; i < img.Length; i++) {
 	            // Images named "Resources" keep their colour; once hidden here they are never

@@ -86,16 +86,16 @@ public class OfflineIncomeHelper
         // The reminder aims for 10 hours from now. If that lands after 21:59 or before 08:00, it
         // moves to 09:00.
         int sec = 10*3600;
-        DateTime box = DateTime.Now.AddSeconds(sec);
-        if (box.Hour > 21)
+        DateTime reminderTime = DateTime.Now.AddSeconds(sec);
+        if (reminderTime.Hour > 21)
         {
             // A late evening target moves to 09:00 the next day.
-            sec = (int)box.Date.AddDays(1).AddHours(9).Subtract(DateTime.Now).TotalSeconds;
+            sec = (int)reminderTime.Date.AddDays(1).AddHours(9).Subtract(DateTime.Now).TotalSeconds;
         }
-        if (box.Hour < 8)
+        if (reminderTime.Hour < 8)
         {
             // An early morning target moves to 09:00 on the same date.
-            sec = (int)new DateTime(box.Year, box.Month, box.Day, 9, 0, 0).Subtract(DateTime.Now).TotalSeconds;
+            sec = (int)new DateTime(reminderTime.Year, reminderTime.Month, reminderTime.Day, 9, 0, 0).Subtract(DateTime.Now).TotalSeconds;
         }
         SA_Singleton<UM_NotificationController>.Instance.ScheduleLocalNotification("City Rebuild", "Survivors are lazy. Make them work!", sec);
     }
