@@ -55,14 +55,13 @@ public class OfflineIncomeHelper
     {
         // Absences of 1 minute or less pay nothing, and longer ones pay for at most
         // maxOfflineIncomeMinutes.
-        if (minutes <= 1)
+        if (minutes <= minOfflineIncomeMinutes)
             return 0;
         if (minutes > maxOfflineIncomeMinutes)
             minutes = maxOfflineIncomeMinutes;
         // Pays 10% of idle income. For example, 30 minutes at 50 per second gives 30*60*50*0.1 =
         // 9000.
-        long income = (long) (minutes*60*GameController.IdlePerSecwBonus*0.1f);
-        return income;
+        return (long) (minutes*60*GameController.IdlePerSecwBonus*0.1f);
     }
 
     public static bool LocalNotificationEnabled()

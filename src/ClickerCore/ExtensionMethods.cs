@@ -30,7 +30,7 @@ namespace ClickerCore
             if (value >= 1000000000000)
                 return ((float)(value / 1000000000000.0)).ToString("F2") + " T";
             if (value >= 1000000000)
-                return ((float)(value / 1000000000.0)).ToString("f2") + " B";
+                return ((float)(value / 1000000000.0)).ToString("F2") + " B";
             if (value >= 1000000)
                 return ((float)(value / 1000000.0)).ToString("F2") + " M";
             if (value >= 1000)

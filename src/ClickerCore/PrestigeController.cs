@@ -126,8 +126,7 @@ namespace ClickerCore
 
         public static PrestigeLevel GetNextPrestigeLevel()
         {
-            var nextLevel = prestige.CurrentLevel + 1;
-            return prestige.Levels.FirstOrDefault(l => l.LevelID == nextLevel);
+            return prestige.Levels.FirstOrDefault(l => l.LevelID == prestige.CurrentLevel + 1);
         }
 
         private void SetUpPrestige()
