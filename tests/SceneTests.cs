@@ -12,7 +12,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// The jobs that run in the scene, built as the start builds it, with the stand-in engine's
+/// What the game does in its scene, built as the start builds it, with the stand-in engine's
 /// frames; every test starts as a new install.
 /// </summary>
 public class SceneTests
